@@ -8,6 +8,7 @@ public class cls_boot_ctrl : MonoBehaviour {
 	public Pos_Boss _pos_boss;
 	public int _id_boss;
 	public   int _health=6;
+	public delegate void Health();
 	public  event Health _event_health;
 
 	void Awake() {
@@ -38,7 +39,7 @@ public class cls_boot_ctrl : MonoBehaviour {
 	}
 	IEnumerator Start()
 	{
-		if(_pos_boss._TypePos==Pos_Boss.TypePos.Bottom)
+		if(_pos_boss._TypePos==PosMap.hident)
 		{
 			hident=true;
 		}

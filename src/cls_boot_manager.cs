@@ -44,7 +44,7 @@ public class cls_boot_manager : MonoBehaviour {
 		_game.transform.localScale=Vector3.one*_pos_boss._Scale;
 		// Must be set here, before the enemy's Start runs, because Start reads _pos_boss.
 		_game.GetComponent<cls_boot_ctrl>()._pos_boss=_pos_boss;
-		if(_pos_boss._TypePos==Pos_Boss.TypePos.Bottom)
+		if(_pos_boss._TypePos==PosMap.hident)
 		{	
 			// Bottom spots start hidden at zero scale, rise over 0.7s and grow between 0.2s and
 			// 0.5s.

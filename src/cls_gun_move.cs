@@ -18,7 +18,7 @@ public class cls_gun_move : MonoBehaviour {
 	}
 	public void OnMouseDrag()
 	{
-		if(cls_gameplay_ctrl._instance._state_game!=GameStates.INVINCIBLE)
+		if(cls_gameplay_ctrl._instance._state_game!=State_Game.Play)
 			return;
 		if(Input.touchCount>0)
 		{
