@@ -44,7 +44,7 @@ public static class Program
                 Engine.Step();
                 break;
             case "wait":
-                for (int i = (int)(Number(words[1]) * 60); i > 0; i--) Engine.Step();
+                for (int i = (int)Math.Round(Number(words[1]) * 60); i > 0; i--) Engine.Step();
                 break;
             case "show":
                 Console.WriteLine("scene " + Application.loadedLevelName + ", time scale " + Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture));
