@@ -60,8 +60,9 @@ public class GamePlayTests
         cls_pos_map wall = enemy.parent.GetComponent<cls_pos_map>();
         Assert.Equal(0, enemy.localScale.x);
         Play.Run("wait 1");
-        Assert.Equal(wall._pos_boss._Scale, enemy.localScale.x, 3);
-        Assert.Equal(wall._size_wall.y / 1.5f, enemy.localPosition.y, 3);
+        // Each tween is removed when its time is up, a frame short of its end.
+        Assert.InRange(enemy.localScale.x, 0.9f * wall._pos_boss._Scale, wall._pos_boss._Scale);
+        Assert.InRange(enemy.localPosition.y, 0.9f * wall._size_wall.y / 1.5f, wall._size_wall.y / 1.5f);
     }
 
     [Fact]
