@@ -46,7 +46,7 @@ public class cls_boot_manager : MonoBehaviour {
 		_game.GetComponent<cls_boot_ctrl>()._pos_boss=_pos_boss;
 		if(_pos_boss._TypePos==PosMap.hident)
 		{	
-			// Bottom spots start hidden at zero scale, rise over 0.7s and grow between 0.2s and
+			// Wall spots start hidden at zero scale, rise over 0.7s and grow between 0.2s and
 			// 0.5s.
 			_game.transform.localScale=Vector3.zero;
 			TweenPosition _tween_pos= _game.AddComponent<TweenPosition>();
