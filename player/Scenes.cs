@@ -56,6 +56,12 @@ static class Scenes
         return new KeyValuePair<float, object[]>(time, call);
     }
 
+    /// <summary>An animation clip: its events at their times.</summary>
+    static List<KeyValuePair<float, object[]>> Clip(params KeyValuePair<float, object[]>[] events)
+    {
+        return events.ToList();
+    }
+
     /// <summary>Every screen starts with the main camera and cls_system.</summary>
     static void Common()
     {
@@ -134,8 +140,8 @@ static class Scenes
         GameObject player = Obj("player", 0, -2.6f);
         player.AddComponent<AudioSource>();
         Animator animator = player.AddComponent<Animator>();
-        animator.clips["shoot"] = new List<KeyValuePair<float, object[]>> { At(0, "AudioShoot") };
-        animator.clips["load"] = new List<KeyValuePair<float, object[]>> { At(0.2f, "SetAudioBulletLoad"), At(1f, "LoadBullet"), At(1.2f, "SetIdle") };
+        animator.clips["shoot"] = Clip(At(0, "AudioShoot"));
+        animator.clips["load"] = Clip(At(0.2f, "SetAudioBulletLoad"), At(1f, "LoadBullet"), At(1.2f, "SetIdle"));
         cls_player shooter = player.AddComponent<cls_player>();
         Art(shooter._go_bullet = Obj("bullet", 0, 0), "bullet", 0.2f, 0.2f);
         Art(shooter._go_medal = Obj("medal", 0, 0), "medal");
@@ -177,9 +183,9 @@ static class Scenes
         Art(enemy, "enemy" + id, 0.8f, 1.4f);
         enemy.AddComponent<AudioSource>();
         Animator animator = enemy.AddComponent<Animator>();
-        animator.clips["idle"] = new List<KeyValuePair<float, object[]>> { At(2.5f, "Shoot") };
-        animator.clips["shoot"] = new List<KeyValuePair<float, object[]>> { At(0.2f, "ShootBullet"), At(0.5f, "Idle") };
-        animator.clips["die"] = new List<KeyValuePair<float, object[]>> { At(0, "AudioBootDie", id), At(0.5f, "Destroy") };
+        animator.clips["idle"] = Clip(At(2.5f, "Shoot"));
+        animator.clips["shoot"] = Clip(At(0.2f, "ShootBullet"), At(0.5f, "Idle"));
+        animator.clips["die"] = Clip(At(0, "AudioBootDie", id), At(0.5f, "Destroy"));
         enemy.AddComponent<cls_boot_ctrl>()._id_boss = id;
         Box<PolygonCollider2D>(Obj("head", 0, 0.45f, enemy, "tren"), 0.4f, 0.3f);
         Box<Collider2D>(Obj("body", 0, 0.05f, enemy, "giua"), 0.6f, 0.5f);
@@ -214,8 +220,8 @@ static class Scenes
         GameObject reload = Obj("btn_reload", 0, 1.8f);
         reload.AddComponent<UILabel>().text = "RELOAD";
         reload.AddComponent<cls_btn_highscore_ctrl>();
-        Obj("btn_up", 4.2f, 1, null).AddComponent<cls_btn_highscore_ctrl>();
-        Obj("btn_down", 4.2f, -1, null).AddComponent<cls_btn_highscore_ctrl>();
+        Obj("btn_up", 4.2f, 1).AddComponent<cls_btn_highscore_ctrl>();
+        Obj("btn_down", 4.2f, -1).AddComponent<cls_btn_highscore_ctrl>();
         Obj("btn_back", -4.2f, 2.4f).AddComponent<cls_btn_back>();
         cls_bg_box_ctrl box = Obj("box", 0, 0).AddComponent<cls_bg_box_ctrl>();
         box._go_loading = loading;
