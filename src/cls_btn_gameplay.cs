@@ -58,7 +58,7 @@ public class cls_btn_gameplay : MonoBehaviour
 
             case "btn_bullet":
                 audio.PlayOneShot(cls_audio._instance.btn_bullet);
-                if ((bool)GetComponent<TweenScale>())
+                if (GetComponent<TweenScale>())
                 {
                     Destroy(GetComponent<TweenScale>());
                     transform.localScale = Vector3.one;

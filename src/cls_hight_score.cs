@@ -40,7 +40,7 @@ public class cls_hight_score : MonoBehaviour {
         // load.
         if ( string.IsNullOrEmpty(_str_total) ) { _str_total = "1"; }
         if ( _stt_load <= int.Parse(_str_total) ) {
-            cls_bg_box_ctrl _cls_bg_box = FindObjectOfType<cls_bg_box_ctrl>() as cls_bg_box_ctrl;
+            cls_bg_box_ctrl _cls_bg_box = FindObjectOfType<cls_bg_box_ctrl>();
             WWW hs_get = new WWW (_url);
             yield return hs_get;
             if (hs_get.error != null) {
@@ -104,7 +104,7 @@ public class cls_hight_score : MonoBehaviour {
         
         if (_go_root_grid.transform.childCount > 0) {
             for (int i = 0; i < _go_root_grid.transform.childCount; i++) {
-                if( (GameObject) _go_root_grid.transform.GetChild(i).gameObject) {
+                if( _go_root_grid.transform.GetChild(i).gameObject) {
                     Destroy( _go_root_grid.transform.GetChild(i).gameObject);
                 }
             }
@@ -116,7 +116,7 @@ public class cls_hight_score : MonoBehaviour {
     	
         if (_go_root_grid.transform.childCount > 0) {
             for (int i = 0; i < _go_root_grid.transform.childCount; i++) {
-                if( (GameObject) _go_root_grid.transform.GetChild(i).gameObject) {
+                if( _go_root_grid.transform.GetChild(i).gameObject) {
                     Destroy( _go_root_grid.transform.GetChild(i).gameObject);
                 }
             }
@@ -130,7 +130,7 @@ public class cls_hight_score : MonoBehaviour {
     	
     	for(int i = 0 ; i < _dir.Count ; i++ )
     	{
-    		GameObject go = NGUITools.AddChild(_go_root_grid,_go_item) as GameObject;
+    		GameObject go = NGUITools.AddChild(_go_root_grid,_go_item);
     		// Global rank across pages: row 0 on page 3 is item61.
     		go.name = "item" + (i+ 1+ ((_stt_load-1)*30)) ; 
     		if(_stt_load == 1)

@@ -46,7 +46,7 @@ public class cls_mau : MonoBehaviour
         // For example, 100 minus id 5 minus 3 at level 6 gives 92.
         _value = _value - _id_boss-_plus;
 
-        _sprite_state.ClipRect = new Rect(0, 0, Mathf.Clamp(_value, 0, 100) / (float)100, 1);
+        _sprite_state.ClipRect = new Rect(0, 0, Mathf.Clamp(_value, 0, 100) / 100f, 1);
 
 
         if (_value <= 0)

@@ -124,7 +124,7 @@ public class cls_player : MonoBehaviour
             audio.PlayOneShot(cls_audio._instance.key_click);
 
             // The tween is added only when missing, so repeated empty shots don't stack pulses.
-            if (!(bool)GameObject.Find("btn_bullet").GetComponent<TweenScale>())
+            if (!GameObject.Find("btn_bullet").GetComponent<TweenScale>())
             {
                 TweenScale _tween = GameObject.Find("btn_bullet").AddComponent<TweenScale>();
                 _tween.ignoreTimeScale = false;
@@ -160,7 +160,7 @@ public class cls_player : MonoBehaviour
     public void LoadBullet()
     {
         GameObject _go = GameObject.Find("btn_bullet");
-        if ((bool)_go.GetComponent<TweenScale>())
+        if (_go.GetComponent<TweenScale>())
         {
             Destroy(_go.GetComponent<TweenScale>());
             _go.transform.localScale = Vector3.one;
