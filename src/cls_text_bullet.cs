@@ -12,7 +12,6 @@ public class cls_text_bullet : MonoBehaviour
 
     void Awake()
     {
-        int _coins = PlayerPrefs.GetInt(Global._pf_max_bullet,40);
         int _level = cls_gameplay_ctrl._instance._level;
 
         // Magazine size is 40, or 35 above level 3, 25 above 5 and 15 above 8. It is stored so

@@ -15,7 +15,6 @@ public class cls_text_kill : MonoBehaviour
     /// </summary>
     void Start()
     {
-        int _coins = PlayerPrefs.GetInt(Global._pf_max_kill,30);
         _count_kill = 0;
         _txt_kill = _go_kill.GetComponent<cls_numbers_ctrl>();
         _txt_total_kill = _go_total_kill.GetComponent<cls_numbers_ctrl>();
