@@ -38,7 +38,7 @@ public class cls_btn_gameplay : MonoBehaviour
                 break;
             case "btn_replay":
                 // Replay restores the level's starting score, discarding points added since.
-                PlayerPrefs.SetInt("score", cls_gameplay_ctrl._instance._defaut_score);
+                PlayerPrefs.SetInt("score", cls_gameplay_ctrl._instance._default_score);
                 Application.LoadLevel("GamePlay");
                 break;
             case "btn_menu":

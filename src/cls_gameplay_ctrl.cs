@@ -12,7 +12,7 @@ public class cls_gameplay_ctrl : MonoBehaviour
 
     internal static cls_gameplay_ctrl _instance;
     internal int _score;
-    internal int _defaut_score;
+    internal int _default_score;
 
     private float _timescale = 1.0f;
     public int _level = 0;
@@ -23,11 +23,11 @@ public class cls_gameplay_ctrl : MonoBehaviour
 
         Input.multiTouchEnabled = true;
 
-        // The score carries across levels. _defaut_score keeps the level's starting value so
+        // The score carries across levels. _default_score keeps the level's starting value so
         // replay can restore it.
         _score = PlayerPrefs.GetInt("score");
 
-        _defaut_score = _score;
+        _default_score = _score;
         _level = PlayerPrefs.GetInt(Global._pf_current_level);
 
         // Speed grows by 0.3 per level above 1, capped at 2. Level 1 gives 1.0, level 3 gives 1.6,
@@ -54,7 +54,7 @@ public class cls_gameplay_ctrl : MonoBehaviour
         // An ad failure is only logged, so the scene keeps running.
         try
         {
-            cls_public.ShowAdmodFull();
+            cls_public.ShowAdmobFull();
         }
         catch (System.Exception)
         {
@@ -132,7 +132,7 @@ public class cls_gameplay_ctrl : MonoBehaviour
         }
     }
 
-    IEnumerator PostHightScore(string _url)
+    IEnumerator PostHighScore(string _url)
     {
         WWW hs_post = new WWW(_url);
         yield return hs_post;
@@ -161,7 +161,7 @@ public class cls_gameplay_ctrl : MonoBehaviour
         // Nothing is posted for a score of zero or below.
         if (PlayerPrefs.GetInt("score") > 0)
         {
-            StartCoroutine(PostHightScore(strPost));
+            StartCoroutine(PostHighScore(strPost));
         }
     }
 }

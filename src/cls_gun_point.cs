@@ -11,7 +11,7 @@ public class cls_gun_point : MonoBehaviour
 
     internal static cls_gun_point _instance;
     Vector3 _origin;
-    Vector3 _pos_beigin;
+    Vector3 _pos_begin;
     Vector2 _pos_gun;
     Vector3 _plus;
     internal bool move = false;
@@ -81,7 +81,7 @@ public class cls_gun_point : MonoBehaviour
                 return;
             }
             move = true;
-            _pos_beigin = transform.position;
+            _pos_begin = transform.position;
         }
 
         if (Input.GetMouseButtonUp(0))
@@ -93,7 +93,7 @@ public class cls_gun_point : MonoBehaviour
         {
             Vector3 _test = _ray.origin;
             _test.z = 0;
-            transform.position = _pos_beigin + (_test - _origin);
+            transform.position = _pos_begin + (_test - _origin);
         }
     }
 

@@ -35,7 +35,7 @@ public class cls_public : MonoBehaviour {
             _activity.Call("showDialogGame") ;
         }
     }
-    public static void ShowAdmodFull() {
+    public static void ShowAdmobFull() {
         if (Application.platform == RuntimePlatform.Android ) {
             print("abc");
             AndroidJavaClass _cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer") ;
