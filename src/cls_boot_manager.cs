@@ -29,13 +29,13 @@ public class cls_boot_manager : MonoBehaviour {
 		
 		int index= Random.Range(0,_List_pos_boss.Count);
 		// A spot whose _Pos already has a child is taken, so a spot holds at most one enemy.
-		List<cls_pos_map> temp =_List_pos_boss.FindAll(x=>x._pos_boss._Pos.childCount==0);
-		if(temp.Count==0)
+		List<cls_pos_map> _free_spots =_List_pos_boss.FindAll(x=>x._pos_boss._Pos.childCount==0);
+		if(_free_spots.Count==0)
 		{
 			return;
 		}
-		int id= Random.Range(0,temp.Count);
-		Pos_Boss _pos_boss = temp[id]._pos_boss;
+		int id= Random.Range(0,_free_spots.Count);
+		Pos_Boss _pos_boss = _free_spots[id]._pos_boss;
 		GameObject _game_parent= _pos_boss._Pos.gameObject;
 		GameObject _game = NGUITools.AddChild(_game_parent, _list_boss[Random.Range(0, _list_boss.Count)]);
 		_count_boss++;

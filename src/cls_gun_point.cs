@@ -12,7 +12,7 @@ public class cls_gun_point : MonoBehaviour
     internal static cls_gun_point _instance;
     Vector3 _origin;
     Vector3 _pos_begin;
-    Vector2 _pos_gun;
+    Vector2 _pos_bounds;
     Vector3 _plus;
     internal bool move = false;
 
@@ -24,7 +24,7 @@ public class cls_gun_point : MonoBehaviour
         _cls_point = _go_point.GetComponent<cls_point>();
 
         // Position of the object named "bounds", read once here.
-        _pos_gun = GameObject.Find("bounds").transform.position;
+        _pos_bounds = GameObject.Find("bounds").transform.position;
     }
 
     void Update()
@@ -76,7 +76,7 @@ public class cls_gun_point : MonoBehaviour
         {
             _origin = _ray.origin;
             _origin.z = 0;
-            if (_ray.origin.x >= _pos_gun.x && _ray.origin.y <= _pos_gun.y)
+            if (_ray.origin.x >= _pos_bounds.x && _ray.origin.y <= _pos_bounds.y)
             {
                 return;
             }
@@ -91,9 +91,9 @@ public class cls_gun_point : MonoBehaviour
 
         if (move)
         {
-            Vector3 _test = _ray.origin;
-            _test.z = 0;
-            transform.position = _pos_begin + (_test - _origin);
+            Vector3 _pos_mouse = _ray.origin;
+            _pos_mouse.z = 0;
+            transform.position = _pos_begin + (_pos_mouse - _origin);
         }
     }
 

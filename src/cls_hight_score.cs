@@ -13,13 +13,13 @@ public class cls_hight_score : MonoBehaviour {
     public GameObject _go_root_grid;
     public GameObject _go_item;
     public string _str_total;
-    public Dictionary<int,TopPlayerData> _dir = new Dictionary<int, TopPlayerData>();
+    public Dictionary<int,TopPlayerData> _rows = new Dictionary<int, TopPlayerData>();
     /// <summary>
     /// One-based page number, appended directly to the top-player URL.
     /// </summary>
     public int _stt_load = 1;
     public int _total = 1;
-    private bool ttLoad; 
+    private bool _rows_ready; 
     private GameObject _go_loading;
 
     public struct TopPlayerData {
@@ -78,11 +78,11 @@ public class cls_hight_score : MonoBehaviour {
                     _data._pos = dataNode.ChildNodes[5].InnerText;
                     // Keys restart at 0 on every page; Add throws if rows from an earlier page
                     // were not yet cleared by LoadList.
-                    _dir.Add(i,_data);
+                    _rows.Add(i,_data);
                     
                 } 
                 // Hands the parsed rows to the main thread, where Update builds the grid.
-                ttLoad = true;
+                _rows_ready = true;
             }
         }
         
@@ -128,7 +128,7 @@ public class cls_hight_score : MonoBehaviour {
     
     void LoadList() {
     	
-    	for(int i = 0 ; i < _dir.Count ; i++ )
+    	for(int i = 0 ; i < _rows.Count ; i++ )
     	{
     		GameObject go = NGUITools.AddChild(_go_root_grid,_go_item);
     		// Global rank across pages: row 0 on page 3 is item61.
@@ -141,13 +141,13 @@ public class cls_hight_score : MonoBehaviour {
     		{
     			 go.GetComponentsInChildren<UILabel>()[0].text = ((i+1)+((_stt_load-1)*30)).ToString();
     		}
-    		go.GetComponentsInChildren<UILabel>()[2].text = _dir[i]._score;
-    		go.GetComponentsInChildren<UILabel>()[1].text =  _dir[i]._name ;
+    		go.GetComponentsInChildren<UILabel>()[2].text = _rows[i]._score;
+    		go.GetComponentsInChildren<UILabel>()[1].text =  _rows[i]._name ;
     	}
 
     	// Clearing lets the next page reuse keys 0..n-1.
-    	_dir.Clear();
-    	ttLoad =false;
+    	_rows.Clear();
+    	_rows_ready =false;
     	_go_root_grid.GetComponent<UIGrid>().Reposition();
     	if( GetComponent<SpringPanel>() ) { GetComponent<SpringPanel>().enabled = true; }
     	else{ gameObject.AddComponent<SpringPanel>();}
@@ -155,7 +155,7 @@ public class cls_hight_score : MonoBehaviour {
     }
     void Update() {
     	
-    	if(ttLoad) {LoadList();}
+    	if(_rows_ready) {LoadList();}
     	
     }
 }
