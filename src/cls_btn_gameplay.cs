@@ -39,7 +39,7 @@ public class cls_btn_gameplay : MonoBehaviour
             case "btn_replay":
                 // Replay restores the level's starting score, discarding points added since.
                 PlayerPrefs.SetInt("score", cls_gameplay_ctrl._instance._default_score);
-                Application.LoadLevel("GamePlay");
+                Application.LoadLevel(Global._scene_gameplay);
                 break;
             case "btn_menu":
                 // Leaving for the menu posts the stored score first.
@@ -50,7 +50,7 @@ public class cls_btn_gameplay : MonoBehaviour
                 // The next level is saved first. Then the same scene reloads and cls_gameplay_ctrl
                 // builds that level's map.
                 PlayerPrefs.SetInt(Global._pf_current_level, cls_gameplay_ctrl._instance._level+ 1);
-                Application.LoadLevel(Application.loadedLevel); //load láº¡i map má»›i
+                Application.LoadLevel(Application.loadedLevel);
                 break;
             case "btn_resume":
                 cls_gameplay_ctrl._instance.SendMessage("ChangeState", State_Game.Play, SendMessageOptions.DontRequireReceiver);
