@@ -76,7 +76,6 @@ public class cls_player : MonoBehaviour
                 if (_cls_boot._health == 0) 
                     return;
 
-                GameObject _go = _cls_point._boot;
                 GameObject _pos = _cls_point._pos_boot;
 
                 switch (_pos.gameObject.tag)
