@@ -43,9 +43,10 @@ public class cls_gameplay_ctrl : MonoBehaviour
             Destroy(FindObjectOfType<cls_map>().transform.gameObject);
         }
         // _level is 1-based and must be between 1 and the number of maps.
-        Instantiate(GetComponent<cls_boot_manager>()._List_Maps[_level - 1]);
-        // Spawn points come from the children of the map created here.
-        GetComponent<cls_boot_manager>()._List_pos_boss = FindObjectOfType<cls_map>()._list_pos_maps;
+        GameObject _map = (GameObject)Instantiate(GetComponent<cls_boot_manager>()._List_Maps[_level - 1]);
+        // Spawn points come from the children of the map created here. Destroy waits for the end
+        // of the frame, so a lookup could still return the old map.
+        GetComponent<cls_boot_manager>()._List_pos_boss = _map.GetComponent<cls_map>()._list_pos_maps;
 
         if (FindObjectOfType<showadmob>())
         {

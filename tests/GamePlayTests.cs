@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,18 @@ public class GamePlayTests
         Assert.Equal(5, GameObject.Find("map" + level).GetComponentsInChildren<cls_pos_map>().Length);
         Object.FindObjectOfType<cls_mau>().ChangeHealth(5);
         Assert.Equal(95 - extraLoss, Object.FindObjectOfType<cls_mau>()._value);
+    }
+
+    [Fact]
+    public void AMapLeftInTheSceneGivesWayToTheLevelsMap()
+    {
+        Scenes.Register();
+        System.Action gameplay = Engine.scenes.First(s => s.Key == Global._scene_gameplay).Value;
+        Engine.scenes.Add(new KeyValuePair<string, System.Action>("GamePlayWithMap", () => { gameplay(); new GameObject("old map").AddComponent<cls_map>(); }));
+        Play.Start("GamePlayWithMap", 2);
+        Assert.False(GameObject.Find("old map"));
+        Assert.All(Object.FindObjectOfType<cls_boot_manager>()._List_pos_boss, p => Assert.Equal("map2", p.transform.parent.gameObject.name));
+        Assert.Equal(5, Object.FindObjectOfType<cls_boot_manager>()._List_pos_boss.Count);
     }
 
     [Fact]
