@@ -67,14 +67,10 @@ public class cls_player : MonoBehaviour
             event_bullet();
 
             // No damage is dealt when nothing has been entered or the release point was over a
-            // wall.
-            if (_cls_point._boot && !_cls_point._vachamtuong)
+            // wall. An enemy already at zero health is not hit again, so each kill is counted once.
+            if (_cls_point._boot && !_cls_point._vachamtuong && _cls_point._boot.GetComponent<cls_boot_ctrl>()._health != 0)
             {
                 _cls_boot = _cls_point._boot.GetComponent<cls_boot_ctrl>();
-
-                // An enemy already at zero health is not hit again, so each kill is counted once.
-                if (_cls_boot._health == 0) 
-                    return;
 
                 GameObject _pos = _cls_point._pos_boot;
 
