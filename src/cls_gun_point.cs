@@ -35,10 +35,12 @@ public class cls_gun_point : MonoBehaviour
             if (_touches[0].phase == TouchPhase.Began)
             {
                 Vector3 _wp = Camera.main.ScreenToWorldPoint(_touches[0].position);
+                _wp.z = 0;
 
-                // This offset is captured when a touch begins and added to every later position,
-                // so the crosshair sits off the finger.
-                _plus = _wp.normalized;
+                // The offset from the touch to the crosshair is captured when a touch begins and
+                // added to every later position, so the crosshair moves with the finger without
+                // jumping to it.
+                _plus = transform.position - _wp;
 
             }
 
