@@ -92,8 +92,8 @@ public class cls_hight_score : MonoBehaviour {
         Load();
     }
     void LoadMore(bool _next = true) {
-    	// Pages hold 30 rows: a count of 65 gives 65/30+1 = 3 pages; an exact 60 also gives 3.
-    	if ( !string.IsNullOrEmpty(_str_total)  ) {_total = (int.Parse(_str_total)/30) + 1;}
+    	// Pages hold 30 rows, rounded up: a count of 65 gives 3 pages, an exact 60 gives 2.
+    	if ( !string.IsNullOrEmpty(_str_total)  ) {_total = (int.Parse(_str_total) + 29) / 30;}
         
         if (_next && _stt_load < _total) {
             _stt_load++;
